@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class _Wall : MonoBehaviour {
+
+    public Transform debris;
+
+    public Transform dustPrefab;
+
+    public bool isBroken=false;
+
+    private GameObject destroyTarget;
+
+    private int wallType;
+
+    private LineRenderer lineRenderer;
+
+    private float hintAttackLineTime=0f;
+
+    private _Avatar playerScript;
+
+    private Transform childHintPlane;
+
+    public Material lineRenderMaterial;
+
+    /// <summary>
+    /// Each wall that has a "plane" child spends one shared hint, so hints run out across walls.
+    /// </summary>
+    public virtual void Start (){
+        wallType=_COMMON._GetWallType(gameObject.tag);
+        destroyTarget=GameObject.FindWithTag("bebrokenTarget");
+        GameObject player=GameObject.FindWithTag("Player");
+        if ( player )
+        {
+            playerScript=(_Avatar)player.GetComponent("_Avatar");
+        }
+        childHintPlane=transform.Find("plane");
+        if ( ( (UnityEngine.Object) childHintPlane )!=null )
+        {
+            // The guide is shown in the tutorial, at difficulty 0, or while hints remain. A hint
+            // is only counted down when some are left.
+            if ( _GlobalData.gameMode==_GlobalData.GM_TUTORIAL||_GlobalData.currentDifficultLevel==0||_GlobalData.HintLineTimes>0 )
+            {
+                if ( _GlobalData.HintLineTimes>0 )
+                {
+                    _GlobalData.HintLineTimes-=1;
+                }
+                childHintPlane.gameObject.active=true;
+            }
+            else
+            {
+                 childHintPlane.gameObject.active=false;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Only the first child tagged "bebroken" gets its segments re-materialed. Any later tagged
+    /// child keeps its old material.
+    /// </summary>
+    public new virtual void _SetMaterial ( Material  mat , Transform  dust  )  {
+        System.Collections.IEnumerator  iter = transform.GetEnumerator();
+        while ( iter.MoveNext() )
+        {
+            Transform  part  = (Transform) iter.Current;
+            if ( part.gameObject.tag=="bebroken" )
+            {
+                System.Collections.IEnumerator  iter_1 = part.GetEnumerator();
+                while ( iter_1.MoveNext() )
+                {
+                    Transform  seg  = (Transform) iter_1.Current;
+                    seg.renderer.material=mat;
+                }
+                break;
+            }
+        }
+        if ( (UnityEngine.Object) debris !=null )
+        {
+            debris.renderer.material=mat;
+        }
+        // Overwrites the dust used by _Broken, including with null, which suppresses the dust.
+        dustPrefab=dust;
+    }
+
+    public virtual void Update (){
+        if ( ( (UnityEngine.Object) childHintPlane ) && childHintPlane.gameObject.active )
+        {
+            // The wall type indexes the attack tables from 1, so the tag must map to a type of at
+            // least 1.
+            float range=_GlobalData.ATTACK_AREA_LENGTH[wallType-1];
+            // Faster scrolling widens the window: 10 units above the default speed pushes it 1.5
+            // units further out.
+            range+=(_GlobalData.moveSpeed-_GlobalData.DEFAULT_SPEED)*0.15f;
+            // With MIN below MAX, zedge is the near edge and zedge_0 the far edge of the attack
+            // zone.
+            float zedge=transform.position.x-_GlobalData.ATTACK_DISTANCE_MIN[wallType-1]-range;
+            float zedge_0=transform.position.x-_GlobalData.ATTACK_DISTANCE_MAX[wallType-1]-range;
+            if ( ( (UnityEngine.Object) lineRenderer )!=null )
+            {
+                float yedge=0.1f;
+                float zStart=-1.8f;
+                float zEnd=-11.5f;
+                {
+                    zedge-=0.5f;
+                    zedge_0+=0.5f;
+                    // The outline pulses: for the first 0.5 s of each cycle it is padded by a
+                    // further 0.3 and shortened in z. The timer resets after passing 1 s.
+                    if ( hintAttackLineTime<0.5f )
+                    {
+                        zedge-=0.3f;
+                        zedge_0+=0.3f;
+                        zStart=-2.5f;
+                        zEnd=-11f;
+                    }
+                    else if ( hintAttackLineTime>1f )
+                    {
+                        hintAttackLineTime=0;
+                    }
+                }
+                hintAttackLineTime+=Time.deltaTime;
+                // Five points close the rectangle by returning to the first corner.
+                lineRenderer.SetPosition(0,new Vector3(zedge,yedge,zEnd));
+                lineRenderer.SetPosition(1,new Vector3(zedge,yedge,zStart));
+                lineRenderer.SetPosition(2,new Vector3(zedge_0,yedge,zStart));
+                lineRenderer.SetPosition(3,new Vector3(zedge_0,yedge,zEnd));
+                lineRenderer.SetPosition(4,new Vector3(zedge,yedge,zEnd));
+            }
+            float xpos=(zedge+zedge_0)/2f;
+            Vector3 scope_3=childHintPlane.position;
+            float num=( scope_3.x=xpos );
+            childHintPlane.position=scope_3;
+            // Scrolls the plane's texture in step with game speed.
+            childHintPlane.gameObject.renderer.material.mainTextureOffset=new Vector2(Time.time*_GlobalData.moveSpeed/16f,0);
+        }
+        if ( (_GlobalData.gameState==_GlobalData.GS_PLAY||_GlobalData.gameState==_GlobalData.GS_TELEPORT ) && (UnityEngine.Object) destroyTarget !=null )
+        {
+            // Walls are removed once they come within 1 unit of the target, so they are never
+            // drawn past it.
+            if ( transform.position.x-destroyTarget.transform.position.x<1f )
+            {
+                UnityEngine.Object.Destroy(gameObject);
+            }
+            else
+            {
+                float scope_4=transform.position.x-_GlobalData.moveSpeed*Time.deltaTime;
+                Vector3 scope_5=transform.position;
+                float num_0=( scope_5.x= scope_4);
+                transform.position=scope_5;
+                if ( _GlobalData.gameState==_GlobalData.GS_PLAY )
+                {
+                    // Walls also move in teleport state, but collisions are only reported during
+                    // play.
+                    if (transform.position.x<_GlobalData.COLLIDE_DISTANCE[wallType-1]&&!isBroken&&(UnityEngine.Object) playerScript !=null )
+                    {
+                        playerScript._CollideWithWall(gameObject,wallType);
+                    }
+                }
+                // Tracks the closest wall still ahead (x>0). A stored wall that has passed zero is
+                // cleared, and the next wall to update takes its place.
+                if ( transform.position.x>0 )
+                {
+                    if ( ( (UnityEngine.Object) _GlobalData.nearlyWall ) !=null )
+                    {
+                        if ( (UnityEngine.Object) _GlobalData.nearlyWall !=(UnityEngine.Object) transform )
+                        {
+                            if ( _GlobalData.nearlyWall.position.x>transform.position.x )
+                            {
+                                _GlobalData.nearlyWall=transform;
+                            }
+                            if ( _GlobalData.nearlyWall.position.x<0 )
+                            {
+                                _GlobalData.nearlyWall=null;
+                            }
+                        }
+                    }
+                    else
+                    {
+                         _GlobalData.nearlyWall=transform;
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Breaking happens at most once. A jump attack marks the wall broken without effects, which
+    /// stops the collision checks above.
+    /// </summary>
+    public new virtual void _Broken ( int attackType  )  {
+        if ( isBroken )
+        {
+            return;
+        }
+        isBroken=true;
+        if ( attackType==_GlobalData.ATK_JUMP )
+        {
+            return;
+        }
+        Vector3 hitPos=transform.position;
+        // Effects spawn 2 units above the wall's origin.
+        float num=hitPos.y+=2f;
+        if ( (UnityEngine.Object) dustPrefab !=null )
+        {
+            GameObject.Instantiate(dustPrefab,hitPos,transform.rotation);
+        }
+        if ( (UnityEngine.Object) debris !=null )
+        {
+            GameObject.Instantiate(debris,hitPos,transform.rotation);
+        }
+        if ( (UnityEngine.Object) destroyTarget !=null )
+        {
+            _BrickWallTarget breakScript=(_BrickWallTarget)destroyTarget.GetComponent("_BrickWallTarget");
+            if ( (UnityEngine.Object) breakScript !=null ) breakScript._PlaySound(wallType);
+        }
+        // The camera shake is skipped for invincible attacks.
+        if ( attackType!=_GlobalData.ATK_INVINCIBLE&&(UnityEngine.Object) Camera.main !=null )
+        {
+            Camera.main.gameObject.SendMessage("_ShakeCamera");
+        }
+        System.Collections.IEnumerator  iter = transform.GetEnumerator();
+        while ( iter.MoveNext() )
+        {
+            Transform  part  = (Transform) iter.Current;
+            if ( part.gameObject.tag=="bebroken" )
+            {
+                part.gameObject.GetComponent<Animation>().Play();
+                break;
+            }
+        }
+    }
+
+    public new virtual void Main (){}
+}
