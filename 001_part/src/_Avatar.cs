@@ -196,7 +196,7 @@ public class _Avatar :UnityEngine.MonoBehaviour {
 				// here.
 				isCanAttackAgain =  true;
 				if (playerLifebar != null && playerLife >= 0) {
-					playerLifebar.SendMessage("_UpdateLifeBar", playerLife);
+					playerLifebar.SendMessage("_UpdateLifeBar", (int)playerLife);
 				}
 			}
 			_PrintComboEffect(gameScore.comboCount);

@@ -20,8 +20,8 @@ public class _MenuWall : MonoBehaviour
     private float scaleRate;
     
     public _MenuWall() {
-    musicOnOff = new string[]{"music   [on]","music   [off]"};
-    soundOnOff = new string[]{"sound  [on]", "sound  [off]"};
+    musicOnOff = new string[]{"music   [off]","music   [on]"};
+    soundOnOff = new string[]{"sound  [off]", "sound  [on]"};
     scaleRate = 1.0f;
     }
     
@@ -216,7 +216,7 @@ public class _MenuWall : MonoBehaviour
         else if(menuLevel==2)//third level
         {
             _PlayAudio(1);
-            // Toggles 0 and 1; the value also indexes musicOnOff, where 0 is "on".
+            // Toggles 0 and 1; the value also indexes musicOnOff, where 1 is "on".
             _GlobalData.enableBackgroundMusic = (_GlobalData.enableBackgroundMusic+1)%2;
             PlayerPrefs.SetInt("enableBackgroundMusic", _GlobalData.enableBackgroundMusic);
             Camera.main.gameObject.SendMessage("_AudioControl", _GlobalData.enableBackgroundMusic);

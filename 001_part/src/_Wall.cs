@@ -48,6 +48,8 @@ public class _Wall : MonoBehaviour {
                     _GlobalData.HintLineTimes-=1;
                 }
                 childHintPlane.gameObject.active=true;
+                lineRenderer=(LineRenderer)gameObject.AddComponent("LineRenderer");
+                lineRenderer.material=lineRenderMaterial;
             }
             else
             {

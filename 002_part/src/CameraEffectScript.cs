@@ -16,8 +16,6 @@ public partial class CameraEffectScript : MonoBehaviour
     {
         if (ShakingTime > 0.0f)
         {
-            // Countdown happens before the nudge, so the final frame still shakes even when this
-            // pushes the time to zero or below.
             ShakingTime -= Time.deltaTime;
             ProcessShaking();
         }
@@ -36,11 +34,10 @@ public partial class CameraEffectScript : MonoBehaviour
     {
         var effect = new Vector3(); ;
         //make the camera shake while ShakingTime is greater then 0
-        effect.x = transform.position.x + UnityEngine.Random.Range(-0.6f, 0.6f);
-        effect.y = transform.position.y + UnityEngine.Random.Range(-0.6f, 0.6f);
-        // Offsets add to the current position and never restore it, so the camera drifts up to 0.6
-        // per axis each frame.
-        effect.z = transform.position.z + UnityEngine.Random.Range(-0.6f, 0.6f);
-        transform.position = effect;
+        effect.x = standPosition.x + UnityEngine.Random.Range(-0.6f, 0.6f);
+        effect.y = standPosition.y + UnityEngine.Random.Range(-0.6f, 0.6f);
+        effect.z = standPosition.z + UnityEngine.Random.Range(-0.6f, 0.6f);
+        // the last frame puts the camera back where it stood
+        transform.position = ShakingTime > 0.0f ? effect : standPosition;
     }
 }
