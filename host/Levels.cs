@@ -364,7 +364,6 @@ public static class Levels
         var panel = Make("ScorePanel", null, V(0, 3, 0));
         var bs = Make("BrickScore", panel);
         Rend(bs, "brickscore_0");
-        bs.AddComponent<BoxCollider>().size = V(4, 4, 4);
         var score = bs.AddComponent<_BrickScore>();
         score.brickMaterials = Mats("brickscore_", 4);
         score.brickscore_arrow = arrow;
@@ -422,6 +421,8 @@ public static class Levels
             b.AddComponent<Rigidbody>().isKinematic = true;
             b.AddComponent<_BrickButton_Test>();
             Audio(b, "brick_sound");
+            // each brick lands with its own sound as the level opens
+            Anim(b, true, true, Clip("drop", 0.5f + 0.2f * i, 0.5f + 0.2f * i, "_PlayAudio", null));
         }
         Anim(wall, false, true, Clip("wall", 2, 0.3f, "_PlayAudio", "BrickButton_p1", 0.6f, "_PlayAudio", "BrickButton_p2", 1f, "_AnimEvent", null));
 

@@ -119,7 +119,7 @@ namespace UnityEngine
                 if (template) return;
                 Engine.Print(value ? "shown" : "hidden", this, "");
                 var anim = GetComponent<Animation>();
-                if (value && anim && anim.playAutomatically && anim.clip) anim.Play();
+                if (value && anim && anim.begun && anim.playAutomatically && anim.clip) anim.Play();
             }
         }
 
