@@ -163,7 +163,7 @@ public class JobTests : Play
         Start(2);
         Do("wait 4");
         Assert.True(Saw("text MoveText: -10") && Saw("anim Player: fall") && Saw("audio Player: play player_0"));
-        Do("wait 0.6");
+        Do("wait 0.8");
         Assert.Equal(180, Find<GUITexture>("UI_PlayerLifeBar").pixelInset.width, 0);
         Do("wait 17");
         Assert.True(Saw("anim Player: hurt") && Saw("anim Player: idle"));
@@ -235,10 +235,15 @@ public class JobTests : Play
         Assert.Equal(0, PlayerPrefs.GetInt("Easy_Top0", -1));
         Do("wait 1.1");
         Assert.True(Saw("shown BrickScoreArrow/text") && Saw("audio Player: play player_4"));
-        Color blink = Find<Renderer>("BrickScore").transform.Find("More").renderer.material.color;
-        Do("drag 240 100 240 240", "wait 5");
-        Assert.True(GameObject.Find("BrickScore").transform.Find("More").gameObject.active);
+        Renderer more = GameObject.Find("BrickScore").transform.Find("More").renderer;
+        Do("drag 240 100 240 190", "wait 4");
+        Assert.True(GameObject.Find("BrickScore").transform.Find("OpenFeint").gameObject.active);
         Assert.False(GameObject.Find("BrickScore").transform.Find("TotalScore").gameObject.active);
+        Do("click 240 160", "drag 240 100 240 190", "wait 4");
+        Assert.True(more.gameObject.active);
+        Color blink = more.material.color;
+        Do("wait 0.3");
+        Assert.NotEqual(blink, more.material.color);
         Do("click 240 160", "wait 0.1");
         Assert.False(GameObject.Find("BrickScore"));
         Assert.True(Saw("Box \"walls broken: 0 / 0 / 0 / 0\\ncombo times: 0\\nbest combo: 0\\ncombo score: 0\\ntotal score: 0\""));
