@@ -28,7 +28,12 @@ namespace UnityEngine
         {
             if (!obj) return;
             if (seconds > 0) Engine.Later(Time.time + seconds, null, () => Destroy(obj));
-            else if (obj is GameObject go) go.Remove();
+            else if (obj is GameObject go)
+            {
+                // a player sees a removed object go
+                if (go.live) Engine.Print("hidden", go, "removed");
+                go.Remove();
+            }
             else if (obj is Component c && !(c is Transform)) { c.destroyed = true; c.gameObject.components.Remove(c); }
         }
 
@@ -104,7 +109,9 @@ namespace UnityEngine
             var t = new Transform();
             t.owner = this;
             components.Add(t);
-            if (live) Engine.objects.Add(this);
+            if (!live) return;
+            Engine.objects.Add(this);
+            Engine.Print("shown", this, "new");
         }
 
         public Transform transform => (Transform)components[0];
