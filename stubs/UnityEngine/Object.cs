@@ -100,7 +100,6 @@ namespace UnityEngine
         internal bool template;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool live)
@@ -199,10 +198,7 @@ namespace UnityEngine
         internal virtual Component Copy() => (Component)MemberwiseClone();
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
+    public class Behaviour : Component { }
 
     public class YieldInstruction { }
 

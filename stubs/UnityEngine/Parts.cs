@@ -256,7 +256,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public Vector3 velocity;
+        Vector3 velocity;
         bool awake;
 
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
