@@ -48,26 +48,17 @@ public static class Levels
 
     static Texture2D Tex(string name, int w = 64, int h = 64) { return new Texture2D(w, h) { name = name }; }
 
-    static Texture2D[] Texs(string prefix, int n, int w = 64, int h = 64)
+    // n placeholders named prefix0, prefix1, ...
+    static T[] Series<T>(string prefix, int n, System.Func<string, T> make)
     {
-        var a = new Texture2D[n];
-        for (int i = 0; i < n; i++) a[i] = Tex(prefix + i, w, h);
+        var a = new T[n];
+        for (int i = 0; i < n; i++) a[i] = make(prefix + i);
         return a;
     }
 
-    static Material[] Mats(string prefix, int n)
-    {
-        var a = new Material[n];
-        for (int i = 0; i < n; i++) a[i] = new Material(prefix + i);
-        return a;
-    }
-
-    static AudioClip[] Sounds(string prefix, int n)
-    {
-        var a = new AudioClip[n];
-        for (int i = 0; i < n; i++) a[i] = new AudioClip(prefix + i);
-        return a;
-    }
+    static Texture2D[] Texs(string prefix, int n, int w = 64, int h = 64) { return Series(prefix, n, s => Tex(s, w, h)); }
+    static Material[] Mats(string prefix, int n) { return Series(prefix, n, s => new Material(s)); }
+    static AudioClip[] Sounds(string prefix, int n) { return Series(prefix, n, s => new AudioClip(s)); }
 
     static AudioSource Audio(GameObject go, string clip = null)
     {

@@ -190,7 +190,7 @@ public class JobTests : Play
         Hit(40, 10);
         Assert.Equal(16, _GlobalData.moveSpeed);
         Assert.Equal(1.05f, _GlobalData.animationSpeed, 3);
-        Assert.Contains(Engine.objects, g => g.name == "UIFaceTexture(Clone)" && g.guiTexture.texture.name == "hint_0");
+        Assert.True(Showed("hint_0"));
     }
 
     [Fact]

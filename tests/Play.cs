@@ -38,6 +38,9 @@ public abstract class Play : IDisposable
 
     protected static int Count(string line) => Engine.log.Count(l => l.Contains(line));
 
+    protected static bool Showed(string picture) =>
+        Engine.objects.Any(g => g.name == "UIFaceTexture(Clone)" && g.guiTexture.texture.name == picture);
+
     protected static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
     // the menu bricks and buttons at 480x320

@@ -61,10 +61,10 @@ public class RuleTests : Play
         score.comboCount = 14;
         player._UpdateExpression();
         Assert.True(_GlobalData.playerInvincible && GameObject.Find("Player").transform.Find("HuSheng").gameObject.active);
-        Assert.Contains(Engine.objects, g => g.name == "UIFaceTexture(Clone)" && g.guiTexture.texture.name == "face_5");
+        Assert.True(Showed("face_5"));
         score.comboCount = 9;
         player._UpdateExpression();
-        Assert.Contains(Engine.objects, g => g.name == "UIFaceTexture(Clone)" && g.guiTexture.texture.name == "face_6");
+        Assert.True(Showed("face_6"));
         // while invincible a wrong limb keeps the combo and a collision breaks the wall
         Transform wall = Wall(1, 5);
         player._CheckObject(_GlobalData.ATK_JUMP);

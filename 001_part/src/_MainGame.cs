@@ -15,11 +15,13 @@ public class _MainGame : MonoBehaviour
     public AudioClip[] backgroundAudios;
 
     float scaleRate = 1.0f;
+    _BrickScore scorePanel;
 
     public void Start()
     {
         _GlobalData.gameState = _GlobalData.GS_PLAY;
         scaleRate = Screen.width / 480f;
+        scorePanel = (_BrickScore)brickScore.GetComponent("_BrickScore");
         _PlayBackgroundAudio(0);
     }
 
@@ -29,7 +31,7 @@ public class _MainGame : MonoBehaviour
         {
             _GlobalData.gameState = _GlobalData.GS_STOP;
             brickScore.SetActiveRecursively(true);
-            ((_BrickScore)brickScore.GetComponent("_BrickScore"))._GameScore(player.gameScore.totalScore);
+            scorePanel._GameScore(player.gameScore.totalScore);
         }
     }
 
@@ -43,7 +45,7 @@ public class _MainGame : MonoBehaviour
             if (jumpButton._TextureButton(new Rect(10 * scaleRate, Screen.height - 110 * scaleRate, 100 * scaleRate, 100 * scaleRate)))
                 player._Jump();
         }
-        else if (_GlobalData.gameState == _GlobalData.GS_STOP && ((_BrickScore)brickScore.GetComponent("_BrickScore")).isShowMoreInfo)
+        else if (_GlobalData.gameState == _GlobalData.GS_STOP && scorePanel.isShowMoreInfo)
         {
             _Score score = player.gameScore;
             GUI.Box(new Rect(Screen.width / 2f - 150 * scaleRate, 20 * scaleRate, 300 * scaleRate, 200 * scaleRate),

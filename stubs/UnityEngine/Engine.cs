@@ -148,10 +148,10 @@ namespace UnityEngine
             }
         }
 
-        static IEnumerable<MonoBehaviour> Behaviours() =>
-            objects.Where(g => g.live).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList().Where(b => !b.destroyed && b.gameObject.live);
+        // checked again as the loop goes, since a script may remove or hide one before its turn
+        static IEnumerable<MonoBehaviour> Behaviours() => Live<MonoBehaviour>().Where(b => !b.destroyed && b.gameObject.live);
 
-        static IEnumerable<T> Live<T>() where T : Component =>
+        internal static IEnumerable<T> Live<T>() where T : Component =>
             objects.Where(g => g.live).SelectMany(g => g.components.OfType<T>()).ToList();
 
         internal static void Later(float time, MonoBehaviour owner, Action action) => timers.Add((time, owner, action));

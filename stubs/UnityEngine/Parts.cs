@@ -225,7 +225,7 @@ namespace UnityEngine
         {
             hitInfo = default(RaycastHit);
             float best = float.MaxValue;
-            foreach (var box in Engine.objects.Where(g => g.live).SelectMany(g => g.components.OfType<BoxCollider>()).ToList())
+            foreach (var box in Engine.Live<BoxCollider>())
             {
                 Vector3 o = box.transform.InverseTransformPoint(ray.origin) - box.center;
                 Vector3 d = box.transform.InverseTransformPoint(ray.origin + ray.direction) - box.center - o;
