@@ -8,7 +8,9 @@
 //   MButton2  (176,179)   BrickButton_p2 (304,160)
 //   MButton3  (176,141)   BrickButton_p4 (304,122)
 //   OpenFeint (176,103)
-// Each brick covers about 65 x 26 pixels around its point.
+// Each brick covers about 65 x 26 pixels around its point. The camera clips turn the camera to as
+// far behind the wall, so the back face is seen mirrored: x becomes 480 - x (EASY and music
+// MButton1 (304,217), NORMAL and sound MButton2 (304,179), MENU MButton3 (304,141)).
 using UnityEngine;
 
 public static class Levels
@@ -92,6 +94,29 @@ public static class Levels
         return c;
     }
 
+    // The camera's half turn round the wall's side over the clip's second: from radius in front of
+    // the wall (0,1,3) to as far behind it, turned by the angle a to keep looking at it.
+    static void HalfTurn(AnimationClip clip, float radius)
+    {
+        Curve(clip, "localPosition.x", a => -radius * System.Math.Sin(a), a => -radius * System.Math.Cos(a));
+        Curve(clip, "localPosition.z", a => 3 - radius * System.Math.Cos(a), a => radius * System.Math.Sin(a));
+        Curve(clip, "localRotation.y", a => System.Math.Sin(a / 2), a => System.Math.Cos(a / 2) / 2);
+        Curve(clip, "localRotation.w", a => System.Math.Cos(a / 2), a => -System.Math.Sin(a / 2) / 2);
+    }
+
+    // nine keys of value(a) for a from 0 to pi, with the slope over time as their tangents
+    static void Curve(AnimationClip clip, string property, System.Func<double, double> value, System.Func<double, double> slope)
+    {
+        var keys = new Keyframe[9];
+        for (int i = 0; i < 9; i++)
+        {
+            double a = System.Math.PI * i / 8;
+            float tangent = (float)(System.Math.PI * slope(a));
+            keys[i] = new Keyframe(i / 8f, (float)value(a), tangent, tangent);
+        }
+        clip.SetCurve("", typeof(Transform), property, new AnimationCurve(keys));
+    }
+
     // the first clip becomes the default clip when withDefault is set
     static Animation Anim(GameObject go, bool playAutomatically, bool withDefault, params AnimationClip[] clips)
     {
@@ -123,6 +148,8 @@ public static class Levels
         for (int k = 0; k < 2; k++)
             rotate[k] = Clip(k == 0 ? "CameraRotate" : "CameraRotate43", 1,
                 0f, "_RotateEvent", 0, 0.4f, "_RotateEvent", 1, 0.6f, "_RotateEvent", 2, 1f, "_RotateEvent", 3);
+        HalfTurn(rotate[0], 4.36f);
+        HalfTurn(rotate[1], 4.52f);
         Anim(camGo, false, false, rotate);
         Rend(Make("background", camGo, V(0, 0, 12)), "background");
         Rend(Make("PS_Fist", camGo, V(0, -0.5f, 3)), "ps_fist");

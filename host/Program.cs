@@ -5,9 +5,10 @@ using UnityEngine;
 
 public static class Host
 {
-    public static void Start(int level, int width, int height)
+    public static void Start(int level, int width, int height, int seed = 1)
     {
         Engine.Reset();
+        Random.seed = seed;
         Screen.width = width;
         Screen.height = height;
         Levels.Register();
@@ -89,7 +90,9 @@ public static class Host
             width = int.Parse(s[0], CultureInfo.InvariantCulture);
             height = int.Parse(s[1], CultureInfo.InvariantCulture);
         }
-        Start(level, width, height);
+        // the engine seeds its random numbers from the clock at each start; a SEED repeats a run
+        int seed = args.Length > 2 ? int.Parse(args[2], CultureInfo.InvariantCulture) : System.Environment.TickCount;
+        Start(level, width, height, seed);
         string line;
         while (!Engine.quit && (line = System.Console.ReadLine()) != null)
             Command(line);

@@ -44,34 +44,40 @@ public class JobTests : Play
     public void Menu_navigation_turns_the_wall_and_its_labels_and_pushes_bricks()
     {
         Start(0);
-        Do("wait 3", PLAY_NORMAL_SOUND, "wait 0.5");
+        Do("wait 3", PLAY, "wait 0.5");
         Assert.True(Saw("anim Main Camera: CameraRotate") && Saw("clone ClickEffect(Clone)") && Saw("play menu_sound_3"));
         Assert.False(Find<Renderer>("PS_Fist").enabled);
         Do("wait 0.7");
         Assert.True(Find<Renderer>("PS_Fist").enabled);
         Assert.True(Saw("WallMenu/MButton1/BackText:     EASY") && Saw("WallMenu/MButton3/BackText: MENU") && Engine.log.Any(l => l.EndsWith("WallMenu/MButton1/Text: ")));
-        Do(OPTIONS_MENU, "wait 1.2");
+        Assert.True(Labels("BackText", true) && Labels("Text", false));
+        Do(MENU, "wait 1.2");
         Assert.Equal(1, Count("WallMenu/MButton1/Text: TUTORIAL"));
+        Assert.True(Labels("Text", true) && Labels("BackText", false));
         Vector3 before = GameObject.Find("BrickButton_p1").transform.position;
         Do("click 304 198");
         Assert.True(GameObject.Find("BrickButton_p1").transform.position.z > before.z + 0.1f);
         Assert.True(Saw("play menu_sound_1"));
     }
 
+    // whether the three menu bricks each show their label of that name
+    static bool Labels(string label, bool shown) =>
+        new[] { "MButton1", "MButton2", "MButton3" }.All(b => GameObject.Find(b).transform.Find(label).gameObject.active == shown);
+
     [Fact]
     public void Options_toggle_music_and_sound_and_save_them()
     {
         Start(0);
-        Do("wait 3", OPTIONS_MENU, "wait 1.2");
+        Do("wait 3", OPTIONS, "wait 1.2");
         Assert.True(Saw("MButton1/BackText: music   [on]") && Saw("MButton2/BackText: sound  [on]"));
-        Do(TUTORIAL_EASY_MUSIC);
+        Do(EASY_MUSIC);
         Assert.True(Saw("audio Main Camera: stop menu_music") && Saw("MButton1/BackText: music   [off]"));
         Assert.Equal(0, PlayerPrefs.GetInt("enableBackgroundMusic", 1));
-        Do(PLAY_NORMAL_SOUND);
+        Do(NORMAL_SOUND);
         Assert.True(Saw("MButton2/BackText: sound  [off]"));
         Assert.Equal(0, PlayerPrefs.GetInt("enableGameSound", 1));
         int sounds = Count("play menu_sound");
-        Do(TUTORIAL_EASY_MUSIC);
+        Do(EASY_MUSIC);
         Assert.Equal(sounds, Count("play menu_sound"));
         Assert.True(Saw("audio Main Camera: play menu_music") && Saw("MButton1/BackText: music   [on]"));
     }
@@ -80,7 +86,7 @@ public class JobTests : Play
     public void Starting_a_game_explodes_the_wall_and_loads_the_game_through_loading()
     {
         Start(0);
-        Do("wait 3", PLAY_NORMAL_SOUND, "wait 1.2", PLAY_NORMAL_SOUND, "wait 1.3");
+        Do("wait 3", PLAY, "wait 1.2", NORMAL_SOUND, "wait 1.3");
         Assert.Equal(_GlobalData.GM_CHALLENGE, _GlobalData.gameMode);
         Assert.Equal(1, _GlobalData.currentDifficultLevel);
         Assert.True(Saw("hidden WallMenu/MButton2") && Saw("hidden WallMenu/BrickButton_p4") && !Saw("level: Loading"));
@@ -209,7 +215,7 @@ public class JobTests : Play
     [Fact]
     public void The_tutorial_stops_time_at_the_first_punch_and_the_first_jump()
     {
-        StartRound(true);
+        StartTutorial();
         Do("wait 4");
         Assert.Equal(0, Time.timeScale);
         Assert.True(Saw("Box \"PRESS\\n [ attack ] button\""));

@@ -43,17 +43,15 @@ public abstract class Play : IDisposable
 
     protected static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
-    // the menu bricks and buttons at 480x320
-    protected const string TUTORIAL_EASY_MUSIC = "click 176 217", PLAY_NORMAL_SOUND = "click 176 179",
-        OPTIONS_MENU = "click 176 141", OPENFEINT = "click 176 103", RESET = "click 50 30", QUIT = "click 440 290";
+    // the menu bricks and buttons at 480x320: the front face, and the back face seen from behind
+    protected const string TUTORIAL = "click 176 217", PLAY = "click 176 179", OPTIONS = "click 176 141", OPENFEINT = "click 176 103",
+        EASY_MUSIC = "click 304 217", NORMAL_SOUND = "click 304 179", MENU = "click 304 141", RESET = "click 50 30", QUIT = "click 440 290";
 
-    /// <summary>From the ready menu into a round: PLAY then EASY, or TUTORIAL.</summary>
-    protected static void StartRound(bool tutorial)
+    /// <summary>From the ready menu into a tutorial round.</summary>
+    protected static void StartTutorial()
     {
         Start(0);
-        Do("wait 3");
-        if (!tutorial) Do(PLAY_NORMAL_SOUND, "wait 1.2");
-        Do(TUTORIAL_EASY_MUSIC, "wait 1.6");
+        Do("wait 3", TUTORIAL, "wait 1.6");
     }
 
     /// <summary>

@@ -103,10 +103,11 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Starts from a fixed seed (Engine.Reset) so that a run repeats.</summary>
+    /// <summary>Starts from a fixed seed (Engine.Reset) so that a run repeats, unless the host sets another.</summary>
     public static class Random
     {
         internal static System.Random source = new System.Random(1);
+        public static int seed { set => source = new System.Random(value); }
         public static int Range(int min, int max) => max <= min ? min : source.Next(min, max);
         public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
     }

@@ -288,12 +288,39 @@ namespace UnityEngine
         public object parameter;
     }
 
+    public struct Keyframe
+    {
+        public float time, value, inTangent, outTangent;
+        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+    }
+
+    public class AnimationCurve
+    {
+        public Keyframe[] keys;
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+        /// <summary>The value at a time: cubic between two keys from their values and tangents, held past the ends.</summary>
+        public float Evaluate(float time)
+        {
+            if (time <= keys[0].time) return keys[0].value;
+            int i = 1;
+            while (i < keys.Length - 1 && time > keys[i].time) i++;
+            Keyframe a = keys[i - 1], b = keys[i];
+            float d = b.time - a.time, t = Math.Min((time - a.time) / d, 1), t2 = t * t, t3 = t2 * t;
+            return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * d * a.outTangent + (3 * t2 - 2 * t3) * b.value + (t3 - t2) * d * b.inTangent;
+        }
+    }
+
     public class AnimationClip : Object
     {
         public float length;
         public WrapMode wrapMode;
         internal List<AnimationEvent> events = new List<AnimationEvent>();
+        internal List<(string path, Type type, string property, AnimationCurve curve)> curves = new List<(string, Type, string, AnimationCurve)>();
         public void AddEvent(AnimationEvent evt) => events.Add(evt);
+
+        /// <summary>Animates one float of a component, named as "field.member" (such as "localPosition.x").</summary>
+        public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) => curves.Add((relativePath, type, propertyName, curve));
     }
 
     public class AnimationState
@@ -366,8 +393,8 @@ namespace UnityEngine
                 if (forward) Fire(s, e => e.time >= from && (e.time < to || ends && e.time <= length));
                 else Fire(s, e => e.time <= from && (e.time > to || ends && e.time >= 0));
                 if (!s.playing) continue;
-                if (ends && !loop) { s.playing = false; s.time = 0; }
-                else s.time = ends ? (forward ? to - length : to + length) : to;
+                if (ends && !loop) { s.playing = false; s.time = 0; Sample(s.clip, forward ? length : 0); }
+                else Sample(s.clip, s.time = ends ? (forward ? to - length : to + length) : to);
             }
             if (!isPlaying && queue.Count > 0)
             {
@@ -375,6 +402,20 @@ namespace UnityEngine
                 queue.RemoveAt(0);
                 next.time = 0;
                 Play(states.First(p => p.Value == next).Key);
+            }
+        }
+
+        /// <summary>Sets each of the clip's curves on its object to the curve's value at that time.</summary>
+        void Sample(AnimationClip clip, float time)
+        {
+            foreach (var c in clip.curves)
+            {
+                string[] names = c.property.Split('.');
+                Component target = (c.path == "" ? transform : transform.Find(c.path)).GetComponent(c.type);
+                var field = c.type.GetField(names[0]);
+                object value = field.GetValue(target);
+                value.GetType().GetField(names[1]).SetValue(value, c.curve.Evaluate(time));
+                field.SetValue(target, value);
             }
         }
 
