@@ -139,7 +139,7 @@ public class RuleTests : Play
         Assert.Equal(new[] { "brickwall_2", "brickwall_3", "brickwall_4" }, new[] { Next(), Next(), Next() });
         Transform last = spawner.lastObject;
         spawner._RandomObjectType();
-        Assert.Equal(last, spawner.lastObject);
+        Assert.NotSame(last, spawner.lastObject);
         _GlobalData.gameMode = _GlobalData.GM_CHALLENGE;
         var roll = new Roll();
         UnityEngine.Random.source = roll;
@@ -147,11 +147,11 @@ public class RuleTests : Play
         Assert.Equal("brickwall_1", Next());
         roll.value = 95;
         Assert.Equal("brickwall_4", Next());
-        // a roll on a window's edge keeps the last type
+        // a roll on a window's edge takes the window that starts there
         roll.value = 40;
-        Assert.Equal("brickwall_4", Next());
-        roll.value = 45;
         Assert.Equal("brickwall_2", Next());
+        roll.value = 0;
+        Assert.Equal("brickwall_1", Next());
     }
 
     [Fact]

@@ -63,9 +63,8 @@ public class _BrickButton :UnityEngine.MonoBehaviour {
 			gameObject.transform.parent.gameObject.SendMessage("_PlayAudio", 1);
 			var direction = transform.position - UnityEngine.Camera.main.transform.position;
 			direction.Normalize();
-			// Moves 0.2 units along the camera-to-button line. Translate uses local space by
-			// default, so the step is turned by the button's rotation.
-			transform.Translate(direction * 0.2f);
+			// Moves 0.2 units along the camera-to-button line, in world space.
+			transform.position += direction * 0.2f;
 		}
 	}
 	public virtual  void _ClickEffect() {

@@ -43,8 +43,8 @@ public class _BrickScore : MonoBehaviour
 			}
 			
 			// Keeps turning while the last vertical drag is outside ±0.01; yValue moves toward
-			// zero by 0.1 per second each frame, so the spin slows and stops.
-			if (yValue > 0.01f || !(yValue >= -0.01f))
+			// zero by 0.1 per second each frame (on its repaint event), so the spin slows and stops.
+			if (Event.current.type == EventType.Repaint && (yValue > 0.01f || !(yValue >= -0.01f)))
 			{
 				transform.Rotate(((v * verticalSpeed) * Mathf.Abs(yValue)) * Time.deltaTime, 0, 0);
 				yValue += (0.1f * v) * Time.deltaTime;

@@ -58,7 +58,7 @@ public class _BrickWallRespawn : MonoBehaviour
 		if (_GlobalData.gameMode == _GlobalData.GM_TUTORIAL)
 		{
 			// Tutorial walks through wall types in order before switching to random ones.
-			if (lastObjectType < _GlobalData.BRICK_WALL_DMG.Length)
+			if (lastObjectType < _GlobalData.BRICK_WALL_DMG.Length - 1)
 			{
 				lastObjectType += 1;
 			}
@@ -69,16 +69,16 @@ public class _BrickWallRespawn : MonoBehaviour
 		}
 		else
 		{
-			// Roll in steps of 0.01. The running total adds only the previous rate rather than all
-			// earlier ones, so a type matches when the roll lies strictly inside that window; with
-			// no match the last type is used again.
+			// Roll in steps of 0.01. The running total adds the previous rate, so it sums all
+			// earlier ones; a type matches when the roll lies in its window, from its start up to
+			// but not including its end.
 			var randomType = Random.Range(0, 100) / 100f;
 			var respawnRate = _GlobalData.RESPAWN_RATE[_GlobalData.currentDifficultLevel];
 			float total = 0;
 			for (int type = 0; (type < respawnRate.Length); type++)
 			{
 				total += ((type != 0) ? respawnRate[type - 1] : 0);
-				if (!(total >= randomType) && !(randomType >= total + respawnRate[type]))
+				if (!(total > randomType) && !(randomType >= total + respawnRate[type]))
 				{
 					lastObjectType = type;
 					break;

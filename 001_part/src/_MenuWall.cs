@@ -189,7 +189,7 @@ public class _MenuWall : MonoBehaviour
         if(Input.GetButtonDown("Fire1"))//button clicked
         {
             //not touch reset button
-            if(!new Rect(0, 0, resetRect.width, resetRect.width).Contains(Input.mousePosition))
+            if(!new Rect(0, 0, resetRect.width, resetRect.height).Contains(Input.mousePosition))
             {
                 RaycastHit hit;
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);

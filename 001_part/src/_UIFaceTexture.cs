@@ -43,10 +43,10 @@ public class _UIFaceTexture : MonoBehaviour {
             // so a 100-pixel texture grows to 200.
             float scaleRate=Screen.width/480f;
             mvSpeed*=scaleRate;
-            float texWidth=guiTexture.texture.width*scaleRate;
-            float texHeight=guiTexture.texture.height*scaleRate;
             if ( guiTexture.texture )
             {
+                float texWidth=guiTexture.texture.width*scaleRate;
+                float texHeight=guiTexture.texture.height*scaleRate;
                 float deltaValue=0.02f;
                 // Height grows at the width speed times the texture's aspect ratio, so both sides
                 // reach full size at about the same time.
