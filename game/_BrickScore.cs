@@ -70,7 +70,7 @@ public class _BrickScore : MonoBehaviour
 					Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
 					if (Physics.Raycast(ray, out hit) && hit.collider)
 					{
-						(hit.transform as Transform).gameObject.SendMessage("OnMouseDown");
+						hit.transform.gameObject.SendMessage("OnMouseDown");
 					}
 				}
 				i++;
@@ -155,10 +155,10 @@ public class _BrickScore : MonoBehaviour
 			if (newScoreIndex == 0)
 			{
 				Camera.main.gameObject.SendMessage("_PlayHintInfoTexture", 2);
-				var newWorldRecord = ((transform.parent as Transform) as Transform).Find("PS_HighScore");
+				var newWorldRecord = transform.parent.Find("PS_HighScore");
 				if (newWorldRecord)
 				{
-					(newWorldRecord as Transform).gameObject.active = true;
+					newWorldRecord.gameObject.active = true;
 				}
 			}
 			_SetText("HighScore", " high score\n " + newScore, Color.black);
@@ -177,7 +177,7 @@ public class _BrickScore : MonoBehaviour
 		var textItem = transform.Find(textName);
 		if (textItem)
 		{
-			var scoreItem = ((_BrickScore_Btn) ((textItem as Transform).gameObject.GetComponent("_BrickScore_Btn")));
+			var scoreItem = ((_BrickScore_Btn) (textItem.gameObject.GetComponent("_BrickScore_Btn")));
 			if (scoreItem)
 			{
 				scoreItem.isClosed = bEnable;
@@ -260,14 +260,14 @@ public class _BrickScore : MonoBehaviour
 					brickscoretext = brickscore_arrow.transform.Find("text");
 					if (brickscoretext)
 					{
-						(brickscoretext as Transform).gameObject.active = true;
+						brickscoretext.gameObject.active = true;
 					}
 				}
 			}
 			var player = GameObject.FindWithTag("Player");
 			if (player)
 			{
-				(player as GameObject).SendMessage("_PlayAudioOneShoot", 4);
+				player.SendMessage("_PlayAudioOneShoot", 4);
 			}
 		}
 		_CheckChildForward();
@@ -278,15 +278,15 @@ public class _BrickScore : MonoBehaviour
 		var textItem = transform.Find(textName);
 		if (textItem)
 		{
-			var item = ((TextMesh) (textItem as Transform).GetComponent("TextMesh"));
+			var item = ((TextMesh) textItem.GetComponent("TextMesh"));
 			if (item)
 			{
 				item.text = textContent;
 			}
 			
-			if ((textItem as Transform).renderer && (textItem as Transform).renderer.material)
+			if (textItem.renderer && textItem.renderer.material)
 			{
-				(textItem as Transform).renderer.material.color = textcolor;
+				textItem.renderer.material.color = textcolor;
 			}
 		}
 	}
@@ -301,7 +301,7 @@ public class _BrickScore : MonoBehaviour
 				brickscore_arrow.active = false;
 				if (brickscoretext)
 				{
-					(brickscoretext as Transform).gameObject.active = false;
+					brickscoretext.gameObject.active = false;
 				}
 			}
 			
@@ -312,7 +312,7 @@ public class _BrickScore : MonoBehaviour
 				brickscore_arrow.active = false;
 				if (brickscoretext)
 				{
-					(brickscoretext as Transform).gameObject.active = false;
+					brickscoretext.gameObject.active = false;
 				}
 			}
 		}
@@ -323,7 +323,7 @@ public class _BrickScore : MonoBehaviour
 				brickscore_arrow.active = true;
 				if (brickscoretext)
 				{
-					(brickscoretext as Transform).gameObject.active = true;
+					brickscoretext.gameObject.active = true;
 				}
 			}
 			_CheckChildForward();

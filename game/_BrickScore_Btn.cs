@@ -19,18 +19,18 @@ public class _BrickScore_Btn : MonoBehaviour
 	{
 		if (Application.isPlaying)
 		{
-			if (((gameObject as GameObject) as Object).name == "More")
+			if (gameObject.name == "More")
 			{
-				if ((transform.parent as Transform))
+				if (transform.parent)
 				{
-					((((transform.parent as Transform) as Transform) as Transform).gameObject as GameObject).SendMessage("_ShowMoreScoreInfo", true);
+					transform.parent.gameObject.SendMessage("_ShowMoreScoreInfo", true);
 				}
 			}
 			else
 			{
-				if (((gameObject as GameObject) as Object).name == "OpenFeint" && (transform.parent as Transform))
+				if (gameObject.name == "OpenFeint" && transform.parent)
 				{
-					((((transform.parent as Transform) as Transform) as Transform).gameObject as GameObject).SendMessage("_CommitScoreToOpenFeint");
+					transform.parent.gameObject.SendMessage("_CommitScoreToOpenFeint");
 				}
 			}
 		}
@@ -48,8 +48,8 @@ public class _BrickScore_Btn : MonoBehaviour
 		if (!isClosed && !(Time.time <= timeLeft))
 		{ 
 			timeLeft = Time.time + 0.3f;
-			var alias = (((transform as Transform).transform as Transform)).renderer.material.color;
-			(((transform as Transform).transform as Transform)).renderer.material.color = newColor;
+			var alias = renderer.material.color;
+			renderer.material.color = newColor;
 			newColor = alias;
 		}
 	}

@@ -90,14 +90,14 @@ public class _BrickWallRespawn : MonoBehaviour
 		{
 			lastObject = UnityEngine.Object.Instantiate(objectList[lastObjectType], transform.position, transform.rotation) as Transform;
 			
-			var wall = ((_Wall) (lastObject as Transform).GetComponent("_Wall"));
+			var wall = ((_Wall) lastObject.GetComponent("_Wall"));
 			if (wall)
 			{
 				// Materials are grouped by four per scene theme: for theme 1 and type 2 this is 6.
 				var type_1 = (_GlobalData.sceneTextureIndex * 4) + lastObjectType;
 				if ((type_1 < allBrickWallMaterial.Length) && (_GlobalData.sceneTextureIndex < dustPrefabs.Length))
 				{
-					(wall as _Wall)._SetMaterial(allBrickWallMaterial[type_1], dustPrefabs[_GlobalData.sceneTextureIndex]);
+					wall._SetMaterial(allBrickWallMaterial[type_1], dustPrefabs[_GlobalData.sceneTextureIndex]);
 				}
 			}
 			haveCreatedBrickWallCnt += 1;

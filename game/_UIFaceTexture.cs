@@ -10,7 +10,7 @@ public class _UIFaceTexture : MonoBehaviour {
     /// Moves only the inset's corner and keeps its current width and height. Each axis goes through
     /// its own read-modify-write because pixelInset returns a copy of the Rect.
     /// </summary>
-    public new virtual void _SetPixelPos ( Vector2  pos  )  {
+    public virtual void _SetPixelPos ( Vector2  pos  )  {
         if ( guiTexture )
         {
             Rect inset=guiTexture.pixelInset;
@@ -26,7 +26,7 @@ public class _UIFaceTexture : MonoBehaviour {
     /// Clears the inset to zero size, makes the picture fully opaque, grows it to its texture size,
     /// waits, fades it out, then destroys this object.
     /// </summary>
-    public new virtual IEnumerator _PlayTexture ( Texture2D  newTexture , float  mvSpeed , float  waitTime  )  {
+    public virtual IEnumerator _PlayTexture ( Texture2D  newTexture , float  mvSpeed , float  waitTime  )  {
         if ( guiTexture )
         {
             guiTexture.texture=newTexture;
@@ -82,5 +82,5 @@ public class _UIFaceTexture : MonoBehaviour {
      yield break;
     }
 
-    public new virtual void Main (){}
+    public virtual void Main (){}
 }

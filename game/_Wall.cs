@@ -37,7 +37,7 @@ public class _Wall : MonoBehaviour {
             playerScript=(_Avatar)player.GetComponent("_Avatar");
         }
         childHintPlane=transform.Find("plane");
-        if ( ( (UnityEngine.Object) childHintPlane )!=null )
+        if ( childHintPlane!=null )
         {
             // The guide is shown in the tutorial, at difficulty 0, or while hints remain. A hint
             // is only counted down when some are left.
@@ -62,7 +62,7 @@ public class _Wall : MonoBehaviour {
     /// Only the first child tagged "bebroken" gets its segments re-materialed. Any later tagged
     /// child keeps its old material.
     /// </summary>
-    public new virtual void _SetMaterial ( Material  mat , Transform  dust  )  {
+    public virtual void _SetMaterial ( Material  mat , Transform  dust  )  {
         System.Collections.IEnumerator  iter = transform.GetEnumerator();
         while ( iter.MoveNext() )
         {
@@ -78,7 +78,7 @@ public class _Wall : MonoBehaviour {
                 break;
             }
         }
-        if ( (UnityEngine.Object) debris !=null )
+        if ( debris !=null )
         {
             debris.renderer.material=mat;
         }
@@ -87,7 +87,7 @@ public class _Wall : MonoBehaviour {
     }
 
     public virtual void Update (){
-        if ( ( (UnityEngine.Object) childHintPlane ) && childHintPlane.gameObject.active )
+        if ( childHintPlane && childHintPlane.gameObject.active )
         {
             // The wall type indexes the attack tables from 1, so the tag must map to a type of at
             // least 1.
@@ -99,7 +99,7 @@ public class _Wall : MonoBehaviour {
             // zone.
             float zedge=transform.position.x-_GlobalData.ATTACK_DISTANCE_MIN[wallType-1]-range;
             float zedge_0=transform.position.x-_GlobalData.ATTACK_DISTANCE_MAX[wallType-1]-range;
-            if ( ( (UnityEngine.Object) lineRenderer )!=null )
+            if ( lineRenderer!=null )
             {
                 float yedge=0.1f;
                 float zStart=-1.8f;
@@ -136,7 +136,7 @@ public class _Wall : MonoBehaviour {
             // Scrolls the plane's texture in step with game speed.
             childHintPlane.gameObject.renderer.material.mainTextureOffset=new Vector2(Time.time*_GlobalData.moveSpeed/16f,0);
         }
-        if ( (_GlobalData.gameState==_GlobalData.GS_PLAY||_GlobalData.gameState==_GlobalData.GS_TELEPORT ) && (UnityEngine.Object) destroyTarget !=null )
+        if ( (_GlobalData.gameState==_GlobalData.GS_PLAY||_GlobalData.gameState==_GlobalData.GS_TELEPORT ) && destroyTarget !=null )
         {
             // Walls are removed once they come within 1 unit of the target, so they are never
             // drawn past it.
@@ -154,7 +154,7 @@ public class _Wall : MonoBehaviour {
                 {
                     // Walls also move in teleport state, but collisions are only reported during
                     // play.
-                    if (transform.position.x<_GlobalData.COLLIDE_DISTANCE[wallType-1]&&!isBroken&&(UnityEngine.Object) playerScript !=null )
+                    if (transform.position.x<_GlobalData.COLLIDE_DISTANCE[wallType-1]&&!isBroken&&playerScript !=null )
                     {
                         playerScript._CollideWithWall(gameObject,wallType);
                     }
@@ -163,9 +163,9 @@ public class _Wall : MonoBehaviour {
                 // cleared, and the next wall to update takes its place.
                 if ( transform.position.x>0 )
                 {
-                    if ( ( (UnityEngine.Object) _GlobalData.nearlyWall ) !=null )
+                    if ( _GlobalData.nearlyWall !=null )
                     {
-                        if ( (UnityEngine.Object) _GlobalData.nearlyWall !=(UnityEngine.Object) transform )
+                        if ( _GlobalData.nearlyWall !=transform )
                         {
                             if ( _GlobalData.nearlyWall.position.x>transform.position.x )
                             {
@@ -190,7 +190,7 @@ public class _Wall : MonoBehaviour {
     /// Breaking happens at most once. A jump attack marks the wall broken without effects, which
     /// stops the collision checks above.
     /// </summary>
-    public new virtual void _Broken ( int attackType  )  {
+    public virtual void _Broken ( int attackType  )  {
         if ( isBroken )
         {
             return;
@@ -203,21 +203,21 @@ public class _Wall : MonoBehaviour {
         Vector3 hitPos=transform.position;
         // Effects spawn 2 units above the wall's origin.
         float num=hitPos.y+=2f;
-        if ( (UnityEngine.Object) dustPrefab !=null )
+        if ( dustPrefab !=null )
         {
             GameObject.Instantiate(dustPrefab,hitPos,transform.rotation);
         }
-        if ( (UnityEngine.Object) debris !=null )
+        if ( debris !=null )
         {
             GameObject.Instantiate(debris,hitPos,transform.rotation);
         }
-        if ( (UnityEngine.Object) destroyTarget !=null )
+        if ( destroyTarget !=null )
         {
             _BrickWallTarget breakScript=(_BrickWallTarget)destroyTarget.GetComponent("_BrickWallTarget");
-            if ( (UnityEngine.Object) breakScript !=null ) breakScript._PlaySound(wallType);
+            if ( breakScript !=null ) breakScript._PlaySound(wallType);
         }
         // The camera shake is skipped for invincible attacks.
-        if ( attackType!=_GlobalData.ATK_INVINCIBLE&&(UnityEngine.Object) Camera.main !=null )
+        if ( attackType!=_GlobalData.ATK_INVINCIBLE&&Camera.main !=null )
         {
             Camera.main.gameObject.SendMessage("_ShakeCamera");
         }
@@ -233,5 +233,5 @@ public class _Wall : MonoBehaviour {
         }
     }
 
-    public new virtual void Main (){}
+    public virtual void Main (){}
 }
