@@ -32,7 +32,7 @@ public partial class CameraEffectScript : MonoBehaviour
 
     void ProcessShaking()
     {
-        var effect = new Vector3(); ;
+        var effect = new Vector3();
         //make the camera shake while ShakingTime is greater then 0
         effect.x = standPosition.x + UnityEngine.Random.Range(-0.6f, 0.6f);
         effect.y = standPosition.y + UnityEngine.Random.Range(-0.6f, 0.6f);

@@ -194,7 +194,6 @@ public class _BrickScore : MonoBehaviour
 	{
 		var i = 0;
 		string strKeyName = string.Empty;
-		i = 0;
 		while (i < _GlobalData.TOP_MAX)
 		{
 			strKeyName = _GlobalData.currentDifficultLevel == 0 ? "Easy_Top" + i : "Normal_Top" + i;
@@ -239,7 +238,8 @@ public class _BrickScore : MonoBehaviour
 			}
 			
 			j--;
-		}return scoreArray[0];
+		}
+		return scoreArray[0];
 	}
 	
 	/// <summary>

@@ -38,7 +38,7 @@ public class _MainMenu : MonoBehaviour
         // never read.
         float ratioValue = -1.0f;
         float posY = -0.28f;
-        float c_tempZ = -1.36f;
+        float cameraZ = -1.36f;
         // Integer division is avoided by casting; 1024x768 gives 1.333, which falls in the 4:3
         // band (1.3, 1.4), while 480x320 gives 1.5 and keeps -1.36.
         float screenRatio = (float)Screen.width/Screen.height;
@@ -46,12 +46,11 @@ public class _MainMenu : MonoBehaviour
         {
             ratioValue = -0.47f;
             posY = 0.03f;
-            c_tempZ = -1.52f;
+            cameraZ = -1.52f;
         }
 
-        float c_tempZ_ratio = c_tempZ;
         Vector3 curPos = transform.position;
-        curPos.z = c_tempZ_ratio;
+        curPos.z = cameraZ;
         transform.position = curPos;
         
         _SetBackgroundMaterial();

@@ -39,13 +39,6 @@ public class _MenuWall : MonoBehaviour
     }
 
     public virtual  void _ReadyStart (){
-        float posY;
-        Vector3 position;
-        float posZ;
-        Vector3 position_0;
-        float posY_0;
-        Vector3 position_1;
-
         foreach(Transform childTransform in transform)
         {
             // Bricks become physical only when the menu is ready; the tiny lift on three buttons
@@ -58,28 +51,25 @@ public class _MenuWall : MonoBehaviour
         Transform button = transform.Find("BrickButton_p1");
         if(button)
         {
-            posY = button.position.y + 0.001f;
-            position = button.position;
-            position.y = posY;
+            Vector3 position = button.position;
+            position.y += 0.001f;
             button.position = position;
         }
         
         button = transform.Find("BrickButton_p2");
         if(button)
         {
-            posZ = button.position.y + 0.001f;
-            position_0 = button.position;
-            position_0.y = posZ;
-            button.position = position_0;
+            Vector3 position = button.position;
+            position.y += 0.001f;
+            button.position = position;
         }
         
         button = transform.Find("BrickButton_p4");
         if(button)
         {
-            posY_0 = button.position.y + 0.001f;
-            position_1 = button.position;
-            position_1.y = posY_0;
-            button.position = position_1;
+            Vector3 position = button.position;
+            position.y += 0.001f;
+            button.position = position;
         }
         
         _PlayAudio(0);

@@ -47,9 +47,9 @@ public class _MoveObject : MonoBehaviour
                 if(distanceX > 0.01f) 
                 {
                     var recoverPosition = lastObject.position.x + minDistanceWithLast;
-                    var position_0 = transform.position;
-                    position_0.x = recoverPosition;
-                    transform.position = position_0;
+                    position = transform.position;
+                    position.x = recoverPosition;
+                    transform.position = position;
                 }
             }
             

@@ -34,10 +34,8 @@ public class _ParticleSys : MonoBehaviour
         {
             var initInset = uiTimeProgress.guiTexture.pixelInset;
             initInset.width = 80;
+            initInset.height = 20;
             uiTimeProgress.guiTexture.pixelInset = initInset;
-            var initInset_0 = uiTimeProgress.guiTexture.pixelInset;
-            initInset_0.height = 20;
-            uiTimeProgress.guiTexture.pixelInset = initInset_0;
             // With the default of 5 seconds, an 80 pixel bar shrinks by 16 pixels per second; the
             // int cast drops fractions, so a time of 3 gives 26 and leaves about 2 pixels at the
             // end.
@@ -64,14 +62,10 @@ public class _ParticleSys : MonoBehaviour
                     uiEffectTime.guiText.text = "";
                 if(uiTimeProgress)
                 {
-                    var width = 0;
-                    var pixelInset_1 = uiTimeProgress.guiTexture.pixelInset;
-                    pixelInset_1.width = width;
-                    uiTimeProgress.guiTexture.pixelInset = pixelInset_1;
-                    var height = 0;
-                    var pixelInset_2 = uiTimeProgress.guiTexture.pixelInset;
-                    pixelInset_2.height = height;
-                    uiTimeProgress.guiTexture.pixelInset = pixelInset_2;
+                    var clearedInset = uiTimeProgress.guiTexture.pixelInset;
+                    clearedInset.width = 0;
+                    clearedInset.height = 0;
+                    uiTimeProgress.guiTexture.pixelInset = clearedInset;
                 }
                 _GlobalData.playerInvincible = false;
                 gameObject.active = false;
@@ -87,9 +81,8 @@ public class _ParticleSys : MonoBehaviour
                 {
                     if(uiTimeProgress.guiTexture.pixelInset.width >0)
                     {
-                        var width_0 = uiTimeProgress.guiTexture.pixelInset.width - uiTimeProgressDelta*Time.deltaTime;
                         var pixelInset = uiTimeProgress.guiTexture.pixelInset;
-                        pixelInset.width = width_0;
+                        pixelInset.width -= uiTimeProgressDelta*Time.deltaTime;
                         uiTimeProgress.guiTexture.pixelInset = pixelInset;
                     }
                 }

@@ -13,8 +13,6 @@ public class _TextureButtonControl : MonoBehaviour
     /// </summary>
     public bool _TextureButton(Rect rectTexture)
     {
-        bool bIsClicked = true;
-
         if ((Event.current.type == EventType.MouseDown) && (!m_bIsClicked) && (rectTexture.Contains(Event.current.mousePosition)))
         {
             m_bIsClicked = true;
@@ -26,7 +24,7 @@ public class _TextureButtonControl : MonoBehaviour
             {
                 m_bIsClicked = false;
             }
-            if (m_bIsClicked == bIsClicked)
+            if (m_bIsClicked)
                 GUI.DrawTexture(rectTexture, m_BtnTexClicked);
             else
                 GUI.DrawTexture(rectTexture, m_BtnTexNormal);

@@ -63,16 +63,12 @@ public class _Wall : MonoBehaviour {
     /// child keeps its old material.
     /// </summary>
     public virtual void _SetMaterial ( Material  mat , Transform  dust  )  {
-        System.Collections.IEnumerator  iter = transform.GetEnumerator();
-        while ( iter.MoveNext() )
+        foreach ( Transform  part in transform )
         {
-            Transform  part  = (Transform) iter.Current;
             if ( part.gameObject.tag=="bebroken" )
             {
-                System.Collections.IEnumerator  iter_1 = part.GetEnumerator();
-                while ( iter_1.MoveNext() )
+                foreach ( Transform  seg in part )
                 {
-                    Transform  seg  = (Transform) iter_1.Current;
                     seg.renderer.material=mat;
                 }
                 break;
@@ -104,22 +100,20 @@ public class _Wall : MonoBehaviour {
                 float yedge=0.1f;
                 float zStart=-1.8f;
                 float zEnd=-11.5f;
+                zedge-=0.5f;
+                zedge_0+=0.5f;
+                // The outline pulses: for the first 0.5 s of each cycle it is padded by a
+                // further 0.3 and shortened in z. The timer resets after passing 1 s.
+                if ( hintAttackLineTime<0.5f )
                 {
-                    zedge-=0.5f;
-                    zedge_0+=0.5f;
-                    // The outline pulses: for the first 0.5 s of each cycle it is padded by a
-                    // further 0.3 and shortened in z. The timer resets after passing 1 s.
-                    if ( hintAttackLineTime<0.5f )
-                    {
-                        zedge-=0.3f;
-                        zedge_0+=0.3f;
-                        zStart=-2.5f;
-                        zEnd=-11f;
-                    }
-                    else if ( hintAttackLineTime>1f )
-                    {
-                        hintAttackLineTime=0;
-                    }
+                    zedge-=0.3f;
+                    zedge_0+=0.3f;
+                    zStart=-2.5f;
+                    zEnd=-11f;
+                }
+                else if ( hintAttackLineTime>1f )
+                {
+                    hintAttackLineTime=0;
                 }
                 hintAttackLineTime+=Time.deltaTime;
                 // Five points close the rectangle by returning to the first corner.
@@ -130,9 +124,9 @@ public class _Wall : MonoBehaviour {
                 lineRenderer.SetPosition(4,new Vector3(zedge,yedge,zEnd));
             }
             float xpos=(zedge+zedge_0)/2f;
-            Vector3 scope_3=childHintPlane.position;
-            float num=( scope_3.x=xpos );
-            childHintPlane.position=scope_3;
+            Vector3 planePosition=childHintPlane.position;
+            planePosition.x=xpos;
+            childHintPlane.position=planePosition;
             // Scrolls the plane's texture in step with game speed.
             childHintPlane.gameObject.renderer.material.mainTextureOffset=new Vector2(Time.time*_GlobalData.moveSpeed/16f,0);
         }
@@ -146,10 +140,9 @@ public class _Wall : MonoBehaviour {
             }
             else
             {
-                float scope_4=transform.position.x-_GlobalData.moveSpeed*Time.deltaTime;
-                Vector3 scope_5=transform.position;
-                float num_0=( scope_5.x= scope_4);
-                transform.position=scope_5;
+                Vector3 position=transform.position;
+                position.x-=_GlobalData.moveSpeed*Time.deltaTime;
+                transform.position=position;
                 if ( _GlobalData.gameState==_GlobalData.GS_PLAY )
                 {
                     // Walls also move in teleport state, but collisions are only reported during
@@ -202,7 +195,7 @@ public class _Wall : MonoBehaviour {
         }
         Vector3 hitPos=transform.position;
         // Effects spawn 2 units above the wall's origin.
-        float num=hitPos.y+=2f;
+        hitPos.y+=2f;
         if ( dustPrefab !=null )
         {
             GameObject.Instantiate(dustPrefab,hitPos,transform.rotation);
@@ -221,10 +214,8 @@ public class _Wall : MonoBehaviour {
         {
             Camera.main.gameObject.SendMessage("_ShakeCamera");
         }
-        System.Collections.IEnumerator  iter = transform.GetEnumerator();
-        while ( iter.MoveNext() )
+        foreach ( Transform  part in transform )
         {
-            Transform  part  = (Transform) iter.Current;
             if ( part.gameObject.tag=="bebroken" )
             {
                 part.gameObject.GetComponent<Animation>().Play();
