@@ -87,13 +87,13 @@ public class _Avatar :UnityEngine.MonoBehaviour {
 					fistPosition = rightLeg.position.x;
 					isCheck = true;
 				}
-				var distanceToObeject =  _GlobalData.nearlyWall.position.x - fistPosition;
+				var distanceToObject =  _GlobalData.nearlyWall.position.x - fistPosition;
 				_Wall aWall;
 				if (isCheck) {
 					// A hit counts only when the distance lies strictly between the per-type min
 					// and max. Both arrays are indexed by wallType - 1.
-					if (!(distanceToObeject >=  _GlobalData.ATTACK_DISTANCE_MAX[wallType - 1]) &&
-							!(distanceToObeject <=  _GlobalData.ATTACK_DISTANCE_MIN[wallType - 1])) {
+					if (!(distanceToObject >=  _GlobalData.ATTACK_DISTANCE_MAX[wallType - 1]) &&
+							!(distanceToObject <=  _GlobalData.ATTACK_DISTANCE_MIN[wallType - 1])) {
 						aWall = ((_Wall)_GlobalData.nearlyWall.GetComponent("_Wall"));
 						if (aWall != null && !aWall.isBroken) {
 							aWall._Broken(attackType);

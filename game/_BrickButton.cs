@@ -116,16 +116,16 @@ public class _BrickButton :UnityEngine.MonoBehaviour {
 		foreach (UnityEngine.Transform childTransform in  transform) {
 			// A text child shows only while this dot is between 0.2 and 1, and other children only
 			// while it is between -1 and -0.2, so each face shows only while turned its own way.
-			var aNumber = UnityEngine.Vector3.Dot(UnityEngine.Camera.main.transform.forward, childTransform.forward);
+			var dot = UnityEngine.Vector3.Dot(UnityEngine.Camera.main.transform.forward, childTransform.forward);
 			if (childTransform.gameObject.tag == "text") {
-				if (!(aNumber >  1.0f) && !(aNumber <  0.2f)) {
+				if (!(dot >  1.0f) && !(dot <  0.2f)) {
 					childTransform.gameObject.active =  true;
 				}
 				else {
 					childTransform.gameObject.active =  false;
 				}
 			}
-			else if (!(aNumber <  -1.0f) && !(aNumber >  -0.2f)) {
+			else if (!(dot <  -1.0f) && !(dot >  -0.2f)) {
 				childTransform.gameObject.active =  true;
 			}
 			else {

@@ -124,8 +124,8 @@ public class _BrickScore : MonoBehaviour
 		else
 		{
 			// Ratio below 1 means the drag is wider than it is tall.
-			var alias = Mathf.Abs(yValue / xValue);
-			if (!(alias < 0) && !(alias >= 1f))
+			var ratio = Mathf.Abs(yValue / xValue);
+			if (!(ratio < 0) && !(ratio >= 1f))
 			{
 				h = xValue <= 0 ? -1 : 1;
 			}

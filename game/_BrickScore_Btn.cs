@@ -48,9 +48,9 @@ public class _BrickScore_Btn : MonoBehaviour
 		if (!isClosed && !(Time.time <= timeLeft))
 		{ 
 			timeLeft = Time.time + 0.3f;
-			var alias = renderer.material.color;
+			var currentColor = renderer.material.color;
 			renderer.material.color = newColor;
-			newColor = alias;
+			newColor = currentColor;
 		}
 	}
 	

@@ -94,10 +94,10 @@ public class _BrickWallRespawn : MonoBehaviour
 			if (wall)
 			{
 				// Materials are grouped by four per scene theme: for theme 1 and type 2 this is 6.
-				var type_1 = (_GlobalData.sceneTextureIndex * 4) + lastObjectType;
-				if ((type_1 < allBrickWallMaterial.Length) && (_GlobalData.sceneTextureIndex < dustPrefabs.Length))
+				var materialIndex = (_GlobalData.sceneTextureIndex * 4) + lastObjectType;
+				if ((materialIndex < allBrickWallMaterial.Length) && (_GlobalData.sceneTextureIndex < dustPrefabs.Length))
 				{
-					wall._SetMaterial(allBrickWallMaterial[type_1], dustPrefabs[_GlobalData.sceneTextureIndex]);
+					wall._SetMaterial(allBrickWallMaterial[materialIndex], dustPrefabs[_GlobalData.sceneTextureIndex]);
 				}
 			}
 			haveCreatedBrickWallCnt += 1;

@@ -14,24 +14,24 @@ public class _COMMON : MonoBehaviour
 	/// </summary>
 	public static int _GetWallType (string wallTag)
 	{
-		int wall_tag = 0;
+		int wallType = 0;
 		if (wallTag == "brickwall_1")
 		{
-			wall_tag = 1;
+			wallType = 1;
 		}
 		else if (wallTag == "brickwall_2")
 		{
-			wall_tag = 2;
+			wallType = 2;
 		}
 		else if (wallTag == "brickwall_3")
 		{
-			wall_tag = 3;
+			wallType = 3;
 		}
 		else if (wallTag == "brickwall_4")
 		{
-			wall_tag = 4;
+			wallType = 4;
 		}
-		return wall_tag;
+		return wallType;
 	}
 	
 	public virtual void Main ()

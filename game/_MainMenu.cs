@@ -98,9 +98,9 @@ public class _MainMenu : MonoBehaviour
         // state.
         if(step == 0 || step == 3)
         {
-            var firstLevel = transform.Find("PS_Fist");
-            if(firstLevel)
-                firstLevel.renderer.enabled = !firstLevel.renderer.enabled;
+            var fist = transform.Find("PS_Fist");
+            if(fist)
+                fist.renderer.enabled = !fist.renderer.enabled;
         }
         
         if(WallMenu)

@@ -49,9 +49,9 @@ public class _MainMenu_Test :UnityEngine.MonoBehaviour {
 	public virtual  void _RotateEvent(int   step) {
 		// Only steps 0 and 3 toggle the fist's visibility; every step is forwarded to the wall.
 		if (step == 0 ||  step == 3) {
-			var render =  transform.Find("PS_Fist");
-			if (render != null) {
-				render.renderer.enabled = !render.renderer.enabled;
+			var fist =  transform.Find("PS_Fist");
+			if (fist != null) {
+				fist.renderer.enabled = !fist.renderer.enabled;
 			}
 		}
 		if (WallMenu != null) {

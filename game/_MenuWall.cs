@@ -262,27 +262,27 @@ public class _MenuWall : MonoBehaviour
         if(Camera.main.animation)
         {
             _PlayAudio(3);
-            var strAnimaion = "CameraRotate";
+            var strAnimation = "CameraRotate";
             
             var screenRatio = (float)Screen.width/Screen.height;
             if( screenRatio > 1.3f && screenRatio < 1.4f)//4:3
             {
-                strAnimaion = "CameraRotate43";
+                strAnimation = "CameraRotate43";
             }
             
             if(isFront) //anim front
             {
-                Camera.main.animation[strAnimaion].speed = 1;
-                Camera.main.animation[strAnimaion].time = 0;
-                Camera.main.animation.Play(strAnimaion);
+                Camera.main.animation[strAnimation].speed = 1;
+                Camera.main.animation[strAnimation].time = 0;
+                Camera.main.animation.Play(strAnimation);
             }
             else //rever
             {
                 // Reverse playback must start at the clip end, or a speed of -1 from time 0 ends
                 // at once.
-                Camera.main.animation[strAnimaion].speed = -1;
-                Camera.main.animation[strAnimaion].time = Camera.main.animation[strAnimaion].length;
-                Camera.main.animation.Play(strAnimaion);
+                Camera.main.animation[strAnimation].speed = -1;
+                Camera.main.animation[strAnimation].time = Camera.main.animation[strAnimation].length;
+                Camera.main.animation.Play(strAnimation);
             }
         }
     }
@@ -355,9 +355,9 @@ public class _MenuWall : MonoBehaviour
         {
             menuLevel = 4;//change from 3 to 4
             _PlayAudio(2);//audio
-            float power = 5.0f;
+            float radius = 5.0f;
             
-            float radius = 100.0f; 
+            float power = 100.0f; 
             Vector3 explodePoint = Vector3.zero;     
             var button = transform.Find(btnName);
             if(button)
@@ -375,9 +375,7 @@ public class _MenuWall : MonoBehaviour
                 {
                     childTransform.gameObject.AddComponent("Rigidbody");
                 }  
-                // Arguments are passed as force, position, radius, so force is 100 and radius 5,
-                // opposite to the variable names.
-                childTransform.rigidbody.AddExplosionForce(radius, explodePoint, power); 
+                childTransform.rigidbody.AddExplosionForce(power, explodePoint, radius); 
             }
         }
     }

@@ -49,12 +49,12 @@ public class _MenuWall_Test :UnityEngine.MonoBehaviour {
 	}
 	//// Use this for the wall break
 	public virtual  void _Explosion() {
-		var centerObjiect = "BrickButton_p4";
+		var centerObject = "BrickButton_p4";
 		_PlayAudio(string.Empty);
-		var explosionRadious = 5.0f;
+		var explosionRadius = 5.0f;
 		var explosionPower = 500.0f;
 		var explosionPosition =  UnityEngine.Vector3.zero;
-		var center =  transform.Find(centerObjiect);
+		var center =  transform.Find(centerObject);
 		if (center != null) {
 			explosionPosition = center.position;
 			// The origin sits 0.1 along z from the center brick, or at world origin when that
@@ -69,7 +69,7 @@ public class _MenuWall_Test :UnityEngine.MonoBehaviour {
 				// A brick must stop being kinematic before the force, or AddExplosionForce does
 				// not move it.
 				trans.rigidbody.isKinematic = false;
-				trans.rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadious);
+				trans.rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius);
 			}
 		}
 	}

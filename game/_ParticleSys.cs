@@ -14,7 +14,7 @@ public class _ParticleSys : MonoBehaviour
     private int uiTimeProgressDelta;
     private float leftTime;
     private float beginTime;
-    private bool isOpenning;
+    private bool isOpening;
     
     
     public _ParticleSys() {
@@ -47,12 +47,12 @@ public class _ParticleSys : MonoBehaviour
     }
 
     public virtual  void Update (){
-        if(!isOpenning)
+        if(!isOpening)
         {
-            isOpenning = true;
+            isOpening = true;
             _Init();
         }
-        if(isOpenning)
+        if(isOpening)
         {
             // The time left is updated after the display, so one frame shows the last positive
             // value before this branch clears the UI.
@@ -70,7 +70,7 @@ public class _ParticleSys : MonoBehaviour
                 _GlobalData.playerInvincible = false;
                 gameObject.active = false;
                 // Resetting the flag makes the next activation start a fresh countdown.
-                isOpenning = false;
+                isOpening = false;
             }
             else
             {

@@ -37,19 +37,19 @@ public class _PlayerLifeBar : MonoBehaviour
 
         if (lifeBar && lifeFist)
         {
-            float updteValue = oldLifebarWidth * newValue;
+            float updateValue = oldLifebarWidth * newValue;
             float leftTime = 0.5f;
-            // Per-step amount so that about 0.5 / 0.03, or 17, steps cover updteValue; with width
+            // Per-step amount so that about 0.5 / 0.03, or 17, steps cover updateValue; with width
             // 200 and fraction 0.2, each step is 40 / 0.5 * 0.03 = 2.4 px.
-            float deltaValue = updteValue / leftTime * 0.03f;
+            float deltaValue = updateValue / leftTime * 0.03f;
 
             Transform lifebarstar = transform.Find("UI_lifebar_star");
             if (lifebarstar)
                 lifebarstar.gameObject.active = true;
 
             // Stops when the bar width reaches zero, so a large hit never drives it far negative;
-            // a life gain gives a negative updteValue and skips the loop.
-            while (updteValue > 0.01f && lifeBar.pixelInset.width > 0)
+            // a life gain gives a negative updateValue and skips the loop.
+            while (updateValue > 0.01f && lifeBar.pixelInset.width > 0)
             {
                 Rect lr = lifeBar.pixelInset;
                 lr.width = lifeBar.pixelInset.width - deltaValue;
@@ -61,7 +61,7 @@ public class _PlayerLifeBar : MonoBehaviour
                 ft.x = lifeFist.pixelInset.x - deltaValue;
                 lifeFist.pixelInset = ft;
 
-                updteValue -= deltaValue;
+                updateValue -= deltaValue;
 
                 if (lifebarstar)
                 {

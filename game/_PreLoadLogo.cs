@@ -18,13 +18,13 @@ public class _PreLoadLogo : MonoBehaviour
             if (m_WhiteBackgroundTex)
             {
                 m_WhiteBackground.texture = m_WhiteBackgroundTex;
-                Rect backround = m_WhiteBackground.pixelInset;
-                backround.width = Screen.width;
-                m_WhiteBackground.pixelInset = backround;
+                Rect backgroundInset = m_WhiteBackground.pixelInset;
+                backgroundInset.width = Screen.width;
+                m_WhiteBackground.pixelInset = backgroundInset;
 
-                backround = m_WhiteBackground.pixelInset;
-                backround.height = Screen.height;
-                m_WhiteBackground.pixelInset = backround;
+                backgroundInset = m_WhiteBackground.pixelInset;
+                backgroundInset.height = Screen.height;
+                m_WhiteBackground.pixelInset = backgroundInset;
 
                 //black background
                 m_WhiteBackground.color = Color.black;

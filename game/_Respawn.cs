@@ -91,8 +91,8 @@ public class _Respawn : MonoBehaviour
         {
             // Re-skins live tagged objects after the scene index changes; inactive objects keep
             // their old material.
-            GameObject[] aS = GameObject.FindGameObjectsWithTag(childTag);
-            foreach (GameObject a in aS)
+            GameObject[] taggedObjects = GameObject.FindGameObjectsWithTag(childTag);
+            foreach (GameObject a in taggedObjects)
             {
                 if (a)
                     if(a.active && _GlobalData.sceneTextureIndex < objectMaterial.Length)

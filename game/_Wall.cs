@@ -91,23 +91,23 @@ public class _Wall : MonoBehaviour {
             // Faster scrolling widens the window: 10 units above the default speed pushes it 1.5
             // units further out.
             range+=(_GlobalData.moveSpeed-_GlobalData.DEFAULT_SPEED)*0.15f;
-            // With MIN below MAX, zedge is the near edge and zedge_0 the far edge of the attack
-            // zone.
-            float zedge=transform.position.x-_GlobalData.ATTACK_DISTANCE_MIN[wallType-1]-range;
-            float zedge_0=transform.position.x-_GlobalData.ATTACK_DISTANCE_MAX[wallType-1]-range;
+            // With MIN below MAX, nearEdge is the near edge and farEdge the far edge of the attack
+            // zone, along x.
+            float nearEdge=transform.position.x-_GlobalData.ATTACK_DISTANCE_MIN[wallType-1]-range;
+            float farEdge=transform.position.x-_GlobalData.ATTACK_DISTANCE_MAX[wallType-1]-range;
             if ( lineRenderer!=null )
             {
                 float yedge=0.1f;
                 float zStart=-1.8f;
                 float zEnd=-11.5f;
-                zedge-=0.5f;
-                zedge_0+=0.5f;
+                nearEdge-=0.5f;
+                farEdge+=0.5f;
                 // The outline pulses: for the first 0.5 s of each cycle it is padded by a
                 // further 0.3 and shortened in z. The timer resets after passing 1 s.
                 if ( hintAttackLineTime<0.5f )
                 {
-                    zedge-=0.3f;
-                    zedge_0+=0.3f;
+                    nearEdge-=0.3f;
+                    farEdge+=0.3f;
                     zStart=-2.5f;
                     zEnd=-11f;
                 }
@@ -117,13 +117,13 @@ public class _Wall : MonoBehaviour {
                 }
                 hintAttackLineTime+=Time.deltaTime;
                 // Five points close the rectangle by returning to the first corner.
-                lineRenderer.SetPosition(0,new Vector3(zedge,yedge,zEnd));
-                lineRenderer.SetPosition(1,new Vector3(zedge,yedge,zStart));
-                lineRenderer.SetPosition(2,new Vector3(zedge_0,yedge,zStart));
-                lineRenderer.SetPosition(3,new Vector3(zedge_0,yedge,zEnd));
-                lineRenderer.SetPosition(4,new Vector3(zedge,yedge,zEnd));
+                lineRenderer.SetPosition(0,new Vector3(nearEdge,yedge,zEnd));
+                lineRenderer.SetPosition(1,new Vector3(nearEdge,yedge,zStart));
+                lineRenderer.SetPosition(2,new Vector3(farEdge,yedge,zStart));
+                lineRenderer.SetPosition(3,new Vector3(farEdge,yedge,zEnd));
+                lineRenderer.SetPosition(4,new Vector3(nearEdge,yedge,zEnd));
             }
-            float xpos=(zedge+zedge_0)/2f;
+            float xpos=(nearEdge+farEdge)/2f;
             Vector3 planePosition=childHintPlane.position;
             planePosition.x=xpos;
             childHintPlane.position=planePosition;
