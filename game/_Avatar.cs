@@ -53,7 +53,7 @@ public class _Avatar :UnityEngine.MonoBehaviour {
 				_PlayAnimation("attack2",  true);
 			}
 			if (tutorialScript != null) {
-				tutorialScript._AttackWall(1);
+				tutorialScript._AttackWall((int)_GlobalData.KEY_TYPE.KEY_FIST);
 			}
 		}
 	}
@@ -62,7 +62,7 @@ public class _Avatar :UnityEngine.MonoBehaviour {
 		if (isCanAttackAgain || tutorialScript != null) {
 			_PlayAnimation("jump",  true);
 			if (tutorialScript != null) {
-				tutorialScript._AttackWall(2);
+				tutorialScript._AttackWall((int)_GlobalData.KEY_TYPE.KEY_LEGS);
 			}
 		}
 	}
