@@ -342,7 +342,7 @@ public class _MenuWall : MonoBehaviour
             {
                 textMesh.text = textContent;
                 // An empty text hides its board object, so clearing labels also hides them.
-                boardTransform.gameObject.active =  textContent!="" ? true : false;
+                boardTransform.gameObject.active =  textContent!="";
             }
                 
         }
